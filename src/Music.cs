@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class Music : MonoBehaviour {
+	
+	public static Music SP;
+
+	/// <summary>
+	/// SP is assigned in Start, so other scripts must not use it from their Awake.
+	/// </summary>
+	void Start () {
+	SP = this;
+	}
+	
+	public void StartMusic()
+	{
+		audio.Play();
+	}
+	
+	public void StopMusic()
+	{
+		audio.Stop();
+	}
+	
+	public bool isitPlayint()
+	{
+		return audio.isPlaying;
+	}
+	
+	public void SetPitch(float x)
+	{
+		audio.pitch =  x;
+	}
+}
