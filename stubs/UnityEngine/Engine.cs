@@ -65,8 +65,12 @@ namespace UnityEngine {
 			Send("OnApplicationQuit");
 		}
 
+		internal static List<GameObject> Children(GameObject g) {
+			return objects.Where(o => o.transform.parent == g.transform).ToList();
+		}
+
 		internal static void Remove(GameObject g) {
-			foreach (var child in objects.Where(o => o.transform.parent == g.transform).ToList()) Remove(child);
+			foreach (var child in Children(g)) Remove(child);
 			objects.Remove(g);
 		}
 	}
@@ -105,7 +109,7 @@ namespace UnityEngine {
 				map[c] = k;
 				copy.components.Add(k);
 			}
-			foreach (var child in Engine.objects.Where(o => o.transform.parent == g.transform).ToList()) Clone(child, map);
+			foreach (var child in Engine.Children(g)) Clone(child, map);
 			return copy;
 		}
 
