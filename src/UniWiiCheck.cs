@@ -88,6 +88,8 @@ public class UniWiiCheck : MonoBehaviour {
 			{
 
 			pressedA = wiimote_getButtonA(0) ? true : false;
+			pressedUp = wiimote_getButtonUp(0) ? true : false;
+			pressedDown = wiimote_getButtonDown(0) ? true : false;
 			ir_x = wiimote_getIrX(0);
             ir_y = wiimote_getIrY(0);
 			}
