@@ -134,6 +134,8 @@ public class Menu : MonoBehaviour {
 			
 				// The bar eases toward the attention value at rate 2 per second, so sudden jumps
 				// do not flicker.
+				// OnGUI runs for several events a frame, so the bar steps at repaint alone.
+				if(Event.current.type == EventType.Repaint)
 				showattent = Mathf.Lerp(showattent,attention,Time.deltaTime*2);
 			
 				  GUI.DrawTexture(new Rect(5,Screen.height-5-attentionFull.height,attentionFull.width,attentionFull.height),attentionEmpty);

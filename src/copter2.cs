@@ -143,6 +143,9 @@ public class copter2 : MonoBehaviour {
 	}
 	
 	void OnTriggerEnter(Collider other){
+		// After the crash the falling plane touches nothing more.
+		if(!started)
+			return;
 
 		if(other.transform.tag == "coin")
 		{

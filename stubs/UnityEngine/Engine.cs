@@ -54,8 +54,13 @@ namespace UnityEngine {
 					Call(i.behaviour, i.method);
 				}
 			foreach (var a in Components<Animation>()) a.Step();
-			GUI.drawn.Clear();
-			Send("OnGUI");
+			// OnGUI runs once for each event: layout, a click if there is one, then repaint.
+			foreach (var type in new[] { EventType.Layout, EventType.MouseUp, EventType.Repaint })
+				if (type != EventType.MouseUp || Input.click != null) {
+					Event.current.type = type;
+					GUI.drawn.Clear();
+					Send("OnGUI");
+				}
 			foreach (var o in doomed.ToList()) Object.DestroyImmediate(o);
 			doomed.Clear();
 			Input.keysDown.Clear(); Input.click = null;

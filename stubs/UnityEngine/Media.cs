@@ -38,6 +38,14 @@ namespace UnityEngine {
 		}
 	}
 
+	public enum EventType { Layout, MouseUp, Repaint }
+
+	// The event that OnGUI is running for.
+	public class Event {
+		public static Event current = new Event();
+		public EventType type;
+	}
+
 	public static class GUI {
 		public static Color color;
 		// What the last OnGUI drew, one line an item.
@@ -55,10 +63,10 @@ namespace UnityEngine {
 			DrawTexture(position, image);
 		}
 
-		// True in the frame whose click falls inside position.
+		// True for the click event when the click falls inside position.
 		public static bool Button(Rect position, Texture2D image, GUIStyle style) {
 			DrawTexture(position, image);
-			return Input.click is Vector2 click && position.Contains(click);
+			return Event.current.type == EventType.MouseUp && Input.click is Vector2 click && position.Contains(click);
 		}
 	}
 
