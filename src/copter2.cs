@@ -16,7 +16,7 @@ public class copter2 : MonoBehaviour {
 	public AudioClip reload;
 	public AudioClip breakstone;
 	public Transform GameOver;
-	RaycastHit hite;
+	RaycastHit hit;
 	
 	bool powerUp;
 	int timer = 0;
@@ -120,17 +120,17 @@ public class copter2 : MonoBehaviour {
 				Invoke("Recharge",0.65f);
 				Menu.SP.shot();
 				audio.PlayOneShot(gunShot);
-				if(Physics.Raycast(ray, out hite, 10000.0F)) {
-					if(hite.transform.tag == "coin")
+				if(Physics.Raycast(ray, out hit, 10000.0F)) {
+					if(hit.transform.tag == "coin")
 					{
-						Destroy(hite.transform.gameObject);
+						Destroy(hit.transform.gameObject);
 						audio.PlayOneShot(coin);
 					}
 					
-					if(hite.transform.tag == "brick")
+					if(hit.transform.tag == "brick")
 					{
 						audio.PlayOneShot(breakstone);
-						Destroy(hite.transform.gameObject);
+						Destroy(hit.transform.gameObject);
 					}
 					
 				}
