@@ -145,7 +145,7 @@ public class Menu : MonoBehaviour {
 			break;
 		case GameState.gameOver:
 
-				if(!Music.SP.isitPlayint())
+				if(!Music.SP.IsPlaying())
 					Music.SP.StartMusic();
 			
 				DrawShadowText(new Rect((Screen.width/2)-50,(Screen.height/2),1000,100),"Your score: "+score);

@@ -21,7 +21,7 @@ public class Music : MonoBehaviour {
 		audio.Stop();
 	}
 	
-	public bool isitPlayint()
+	public bool IsPlaying()
 	{
 		return audio.isPlaying;
 	}
