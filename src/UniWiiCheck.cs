@@ -25,7 +25,7 @@ public class UniWiiCheck : MonoBehaviour {
     private static extern bool wiimote_getButtonDown(int which);
 	
 	private string display;
-	private int c;
+	private int wiimoteCount;
 	private bool connected;
 	private bool pressedA;
 	private bool pressedUp;
@@ -97,9 +97,9 @@ public class UniWiiCheck : MonoBehaviour {
 
 	void CheckConnection()
 	{
-        c = wiimote_count();
+        wiimoteCount = wiimote_count();
         Debug.Log("Checking WiiMote connection");
-        if (c > 0)
+        if (wiimoteCount > 0)
         {
             // Data is polled every 0.1 s, not every frame.
             InvokeRepeating("updateData", 0, updateRate);
