@@ -87,9 +87,9 @@ public class UniWiiCheck : MonoBehaviour {
 			if(!Menu.SP.WiiMove)
 			{
 
-			pressedA = wiimote_getButtonA(0) ? true : false;
-			pressedUp = wiimote_getButtonUp(0) ? true : false;
-			pressedDown = wiimote_getButtonDown(0) ? true : false;
+			pressedA = wiimote_getButtonA(0);
+			pressedUp = wiimote_getButtonUp(0);
+			pressedDown = wiimote_getButtonDown(0);
 			ir_x = wiimote_getIrX(0);
             ir_y = wiimote_getIrY(0);
 			}
